@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.U2D;
 public class TripleChomper : MonoBehaviour
 {
     private Animator myAnim;

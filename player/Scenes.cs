@@ -269,6 +269,7 @@ public static class Scenes
         Clip<PotatomineClip>(potatomine, null, 5).mine = mine;
 
         GameObject potatoFortress = Plant("PotatoFortress", 1500);
+        potatoFortress.GetComponent<HPcontrol>().dieTime = 0.5f; // 倒下前的片刻，它在 Update 里爆炸
         PotatoFortress fortress = Add<PotatoFortress>(potatoFortress);
         fortress.prefab = potatomine;
         fortress.粒子 = particle;

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         const float ScreenWidth = 1920;
         const float ScreenHeight = 1080;
-        public float orthographicSize = 5;
+        const float OrthographicSize = 5;
 
         // 带 MainCamera 标签的激活相机
         public static Camera main
@@ -22,7 +22,7 @@ namespace UnityEngine
 
         float UnitsPerPixel
         {
-            get { return orthographicSize * 2 / ScreenHeight; }
+            get { return OrthographicSize * 2 / ScreenHeight; }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)

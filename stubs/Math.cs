@@ -76,10 +76,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
         public static Vector3 forward
         {
             get { return new Vector3(0, 0, 1); }
@@ -108,7 +104,7 @@ namespace UnityEngine
         public float z;
         public float w;
 
-        public Quaternion(float x, float y, float z, float w)
+        internal Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
             this.y = y;
@@ -161,7 +157,7 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white
+        internal static Color white
         {
             get { return new Color(1, 1, 1, 1); }
         }
@@ -170,14 +166,14 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center;
-        public Vector3 extents;
+        internal Vector3 extents;
 
-        public Vector3 min
+        internal Vector3 min
         {
             get { return center - extents; }
         }
 
-        public Vector3 max
+        internal Vector3 max
         {
             get { return center + extents; }
         }

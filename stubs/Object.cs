@@ -40,11 +40,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return Alive(o);
-        }
-
         public override bool Equals(object other)
         {
             return ReferenceEquals(this, other);
@@ -53,11 +48,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return id;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
 
         public static void Destroy(Object obj, float t = 0f)
@@ -70,8 +60,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            go.transform.root.gameObject.keep = true;
+            ((GameObject)target).transform.root.gameObject.keep = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -103,7 +92,7 @@ namespace UnityEngine
         // 复制整棵层级：新组件、公开与 [SerializeField] 字段、列表数组另建、内部引用指向副本
         static T Clone<T>(T original, Vector3? position, Quaternion? rotation = null) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = (GameObject)(Object)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
@@ -439,7 +428,7 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public Transform root
+        internal Transform root
         {
             get { return parent == null ? this : parent.root; }
         }

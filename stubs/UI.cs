@@ -15,7 +15,7 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void Invoke(T0 arg0)
+        internal void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray())
             {

@@ -151,7 +151,7 @@ public class Host
             return "";
         }
         return string.Join("; ", holder.transform.Cast<Transform>().Select(t => t.GetComponent<ToggleCooldown>()).Where(tc => tc != null)
-            .OrderBy(tc => tc.transform.localPosition.x + (slots ? 0 : -tc.transform.localPosition.y * 10))
+            .OrderByDescending(tc => tc.transform.localPosition.y).ThenBy(tc => tc.transform.localPosition.x)
             .Select(tc => (slots ? "[" + (Math.Round((tc.transform.localPosition.x + 336) / 108) + 1) + "] " : "")
                 + tc.name + " cost " + tc.cost + " cooldown " + tc.cooldownTimeRemaining.ToString("0.0", CultureInfo.InvariantCulture)
                 + (tc.isCooldownActive ? " cooling" : "") + (tc.toggle.interactable ? " interactable" : " locked") + (tc.toggle.isOn ? " on" : "")));

@@ -4,7 +4,7 @@ using Xunit;
 
 public class CardTests
 {
-    static Transform Card(string name)
+    static Transform CardNamed(string name)
     {
         return GameObject.Find(name).transform;
     }
@@ -18,13 +18,13 @@ public class CardTests
     public void CardsGoIntoTheBarAndBackAndTheGapCloses()
     {
         Level l = new Level(false, "Peashooter", "Sunflower", "Nut");
-        Assert.Equal(new[] { -336f, -228f, -120f }, new[] { "Peashooter", "Sunflower", "Nut" }.Select(n => Card(n).localPosition.x));
-        Assert.Equal("框框", Card("Sunflower").parent.name);
-        Vector3 home = Card("Sunflower").GetComponent<Card>().initialPosition;
+        Assert.Equal(new[] { -336f, -228f, -120f }, new[] { "Peashooter", "Sunflower", "Nut" }.Select(n => CardNamed(n).localPosition.x));
+        Assert.Equal("框框", CardNamed("Sunflower").parent.name);
+        Vector3 home = CardNamed("Sunflower").GetComponent<Card>().initialPosition;
         l.Do("press Sunflower");
-        Assert.Equal("大框", Card("Sunflower").parent.name);
-        Assert.Equal(home, Card("Sunflower").localPosition);
-        Assert.Equal(-228f, Card("Nut").localPosition.x);
+        Assert.Equal("大框", CardNamed("Sunflower").parent.name);
+        Assert.Equal(home, CardNamed("Sunflower").localPosition);
+        Assert.Equal(-228f, CardNamed("Nut").localPosition.x);
         Assert.Equal(new[] { "Peashooter", "Nut" }, Level.Planted.toggleCooldownsList.Select(tc => tc.name));
     }
 

@@ -104,9 +104,8 @@ public class Host
     // 在世界坐标 (x, y) 点鼠标：0 左键，1 右键
     public void Click(float x, float y, int button)
     {
-        Runtime.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)));
         Runtime.MouseDown(button);
-        Runtime.Frame();
+        Move(x, y);
     }
 
     public bool Key(string key)

@@ -50,6 +50,9 @@ public class Host
         catch (IndexOutOfRangeException)
         {
         }
+        catch (ArgumentOutOfRangeException)
+        {
+        }
         catch (FormatException)
         {
         }

@@ -116,6 +116,16 @@ public class PlantTests
     }
 
     [Fact]
+    public void NutCannonNutHitsAZombieAtItsMuzzle()
+    {
+        Level l = new Level(true, "NutConnon");
+        l.Plant("NutConnon", 1, 0);
+        HPcontrol zombie = Level.Zombie("Zombie", 1, -3.7f);
+        l.Do("wait 0.5");
+        Assert.Equal(160, zombie.Hp);
+    }
+
+    [Fact]
     public void ChomperAndTripleChomperEatZombies()
     {
         Level l = new Level(true, "Chomper", "TripleChomper");

@@ -159,12 +159,12 @@ public class RandomBoxClip : Clip
     }
 }
 
-// 僵尸：attack 为真时大约每秒咬一口
+// 僵尸：attack 为真时大约每秒咬一口；Die 之后是死亡片段，不再咬
 public class ZombieClip : Clip
 {
     protected override void Play()
     {
-        if (anim.GetBool("attack") && time >= interval)
+        if (anim.GetBool("attack") && !anim.GetBool("Die") && time >= interval)
         {
             time = 0;
             gameObject.SendMessage("Attack");

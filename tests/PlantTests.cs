@@ -192,6 +192,22 @@ public class PlantTests
     }
 
     [Fact]
+    public void ADyingZombieBitesNoMore()
+    {
+        Level l = new Level(true, "Nut");
+        l.Plant("Nut", 0, 2);
+        HPcontrol zombie = Level.Zombie("Zombie", 0, -1);
+        l.Do("wait 2");
+        HPcontrol nut = Level.PlantAt(0, 2).GetComponent<HPcontrol>();
+        Assert.Equal(3950, nut.Hp);
+        zombie.AddHp(zombie.Hp);
+        zombie.Die();
+        l.Do("wait 1.5");
+        Assert.True(zombie == null);
+        Assert.Equal(3950, nut.Hp);
+    }
+
+    [Fact]
     public void BulletsLeavingTheLawnAreRemoved()
     {
         Level l = new Level(true);

@@ -80,6 +80,16 @@ public class Planted : MonoBehaviour
                 {
                     previewObject.GetComponent<Potatomine>().enabled = false;
                 }
+
+                if (previewObject.GetComponent<TripleSunflower>() != null)
+                {
+                    previewObject.GetComponent<TripleSunflower>().enabled = false;
+                }
+
+                if (previewObject.GetComponent<PotatoFortress>() != null)
+                {
+                    previewObject.GetComponent<PotatoFortress>().enabled = false;
+                }
             }
         }
 
@@ -207,6 +217,16 @@ public class Planted : MonoBehaviour
             if (hoverPreviewObject.GetComponent<Potatomine>() != null)
             {
                 hoverPreviewObject.GetComponent<Potatomine>().enabled = false;
+            }
+
+            if (hoverPreviewObject.GetComponent<TripleSunflower>() != null)
+            {
+                hoverPreviewObject.GetComponent<TripleSunflower>().enabled = false;
+            }
+
+            if (hoverPreviewObject.GetComponent<PotatoFortress>() != null)
+            {
+                hoverPreviewObject.GetComponent<PotatoFortress>().enabled = false;
             }
 
             // 设置预览物体的SpriteRenderer为半透明显示

@@ -85,6 +85,16 @@ public class CardTests
     }
 
     [Fact]
+    public void HeldSunAndFortressCardsMakeNoSunAndPlantNothing()
+    {
+        Level l = new Level(true, "TripleSunflower", "PotatoFortress");
+        l.Do("press TripleSunflower", "move 0 0", "wait 8");
+        Assert.Equal(325, Level.Planted.currentMoney);
+        l.Do("rclick 0 0", "press PotatoFortress", "move 1 1", "wait 6");
+        Assert.Equal(0, Level.Count("Potatomine"));
+    }
+
+    [Fact]
     public void AnOccupiedSquareOrTooLittleMoneyPlantsNothing()
     {
         Level l = new Level(true, "Peashooter", "Nut");

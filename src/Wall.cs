@@ -13,6 +13,7 @@ public class Wall : MonoBehaviour
     public TextMeshProUGUI hpText;
     public float maxHp;
     public float Hp;
+    private bool updatingHp; // 已有一个协程在降效果条
     void Start()
     {
     }
@@ -57,6 +58,12 @@ public class Wall : MonoBehaviour
     IEnumerator UpdateHp()
     {
         hpImg.fillAmount = Hp / maxHp;
+        // 每帧都更新血条，但同时只有一个协程降效果条
+        if (updatingHp)
+        {
+            yield break;
+        }
+        updatingHp = true;
         while (hpEffectImg.fillAmount >= hpImg.fillAmount)
         {
             hpEffectImg.fillAmount -= buffSpeed;
@@ -66,6 +73,6 @@ public class Wall : MonoBehaviour
         {
             hpEffectImg.fillAmount = hpImg.fillAmount;
         }
-
+        updatingHp = false;
     }
 }

@@ -67,7 +67,7 @@ public class ZombiePig : MonoBehaviour
         }
         // At most one bite per attackCooldown seconds. Movement stays off after a bite until no
         // target is found.
-        if (target != null && attackCooldownTimer <= 0f)
+        if (target != null && attackCooldownTimer <= 0f && hpcontrol.GetHp() > 0f)
         {
             Attack(target);
             move = false;

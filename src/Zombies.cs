@@ -42,7 +42,7 @@ public class Zombies : MonoBehaviour
         else if (!hpcontrol.isSlowed)
         {
             // Unslowed movement uses speed, which CheckForTarget sets to 0 during an attack and
-            // restores from originalspeed otherwise.
+            // restores from originalspeed otherwise while the zombie is alive.
             transform.Translate(-speed * Time.deltaTime, 0, 0);
             attackCooldown = originalattackCooldown;
         }
@@ -92,7 +92,7 @@ public class Zombies : MonoBehaviour
             speed = 0f;
 
         }
-        if (target == null)
+        if (target == null && hpcontrol.GetHp() > 0)
         {
             myAnim.SetBool("move", true);
             myAnim.SetBool("attack", false);

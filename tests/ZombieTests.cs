@@ -18,9 +18,13 @@ public class ZombieTests
         Assert.True(Level.PlantAt(0, 0).GetComponent<HPcontrol>().Hp < 4000);
         Assert.True(Level.PlantAt(3, 0).GetComponent<HPcontrol>().Hp < 300);
         Assert.True(rider.GetComponent<Animator>().GetBool("attack"));
+        HPcontrol shooter = Level.PlantAt(3, 0).GetComponent<HPcontrol>();
+        float hp = shooter.Hp;
         rider.AddHp(400);
         rider.Die();
-        l.Do("wait 11");
+        l.Do("wait 0.9");
+        Assert.Equal(hp, shooter.Hp);
+        l.Do("wait 10.1");
         Assert.Null(Object.FindObjectOfType<Wall>());
         Assert.Contains("fence: broken", l.Host.Show());
     }
@@ -69,7 +73,11 @@ public class ZombieTests
         Assert.Equal(1, Level.Count("Head"));
         Assert.True(zombie.GetComponent<Animator>().GetBool("Die"));
         Assert.Equal(2, Level.Waves.ZombieDieNumber);
-        l.Do("wait 1");
+        float x = zombie.transform.position.x;
+        l.Do("wait 0.5");
+        Assert.Equal(x, zombie.transform.position.x);
+        Assert.False(zombie.GetComponent<Animator>().GetBool("move"));
+        l.Do("wait 0.5");
         Assert.True(zombie == null && headless == null);
     }
 
@@ -82,6 +90,8 @@ public class ZombieTests
         l.Do("wait 0.02");
         Assert.Equal("栅栏血量700 / 1000", wall.hpText.text);
         Assert.Equal(0.7f, wall.hpImg.fillAmount, 3);
+        l.Do("wait 1");
+        Assert.InRange(wall.hpEffectImg.fillAmount, 0.98f, 1f);
         wall.AddHp(700);
         l.Do("wait 0.02");
         Assert.True(wall == null);

@@ -85,7 +85,7 @@ public class Pigs : MonoBehaviour
         }
 
         // 如果检测到钢墙并且冷却时间结束
-        if (target != null && attackCooldownTimer <= 0)
+        if (target != null && attackCooldownTimer <= 0 && hpcontrol.GetHp() > 0)
         {
             // Attacks only after the cooldown has run out. Movement stays stopped until a frame
             // finds no wall.

@@ -85,7 +85,10 @@ public class Plantcard : MonoBehaviour
                 {
                     foreach (var childSpriteRenderer in childSpriteRenderers)
                     {
-                        childSpriteRenderer.sortingOrder = placedSquare.层数 - 1;
+                        if (childSpriteRenderer != spriteRenderer)
+                        {
+                            childSpriteRenderer.sortingOrder = placedSquare.层数 - 1;
+                        }
                     }
                 }
 
@@ -104,6 +107,7 @@ public class Plantcard : MonoBehaviour
         {
             selectedIndex = -1;
             DestroyPreviewPlant();
+            DestroyHoverPreviewPlant();
         }
     }
 
@@ -153,6 +157,7 @@ public class Plantcard : MonoBehaviour
         {
             selectedIndex = -1;
             DestroyPreviewPlant();
+            DestroyHoverPreviewPlant();
         }
     }
 

@@ -37,6 +37,7 @@ public class Potatomine : MonoBehaviour
                         }
                     }
                 }
+                可以 = false; // 同一步里再碰到别的僵尸也不再炸
                 Destroy(gameObject);
             }
         }

@@ -37,7 +37,10 @@ public class RandomBox : MonoBehaviour
             // 将排序设置为层数减一
             foreach (var renderer in spriteRenderers)
             {
-                renderer.sortingOrder = 位置.层数 - 1;
+                if (renderer != spriteRenderer)
+                {
+                    renderer.sortingOrder = 位置.层数 - 1;
+                }
             }
         }
     }

@@ -24,7 +24,7 @@ public class Bullet : MonoBehaviour
                 collision.GetComponent<HPcontrol>().Die(); // 僵尸死亡
 
             }
-            GameObject dood = Instantiate(粒子, transform.position, Quaternion.identity);
+            Instantiate(粒子, transform.position, Quaternion.identity);
             Destroy(gameObject);
             // 销毁子弹
         }

@@ -68,7 +68,7 @@ public class FlagManager : MonoBehaviour
         }
         else if(敌人生成.Instance.ZombieCurrent <= 敌人生成.Instance.totalZombies - enemiesInLastWave)
         {
-            SetPercent((float)敌人生成.Instance.ZombieCurrent / (敌人生成.Instance.totalZombies - enemiesInLastWave));
+            SetPercent(敌人生成.Instance.ZombieCurrent / (敌人生成.Instance.totalZombies - enemiesInLastWave));
         }
        
         if (敌人生成.Instance.ZombieDieCurrent >= 敌人生成.Instance.totalZombiesInWave && 敌人生成.Instance.waveIndex == 敌人生成.Instance.maxWaveIndex)

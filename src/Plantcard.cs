@@ -96,7 +96,7 @@ public class Plantcard : MonoBehaviour
                 EnableNecessaryComponents(newObject);
                 audio.Play();
                 Vector2 dirtPosition = new Vector2(positionToPlace.x, positionToPlace.y - 0.3f);
-                GameObject dood = Instantiate(dirt, dirtPosition, Quaternion.identity);
+                Instantiate(dirt, dirtPosition, Quaternion.identity);
                 DestroyPreviewPlant(); // 销毁预览植物
                 DestroyHoverPreviewPlant(); // 销毁悬空预览植物
                 Destroy(gameObject); // 销毁Plantcard

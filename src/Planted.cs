@@ -148,7 +148,7 @@ public class Planted : MonoBehaviour
 
                     // 在种植位置生成 dirt 对象
                     Vector2 dirtPosition = new Vector2(positionToPlace.x, positionToPlace.y - 0.3f);
-                    GameObject dood = Instantiate(dirt, dirtPosition, Quaternion.identity);
+                    Instantiate(dirt, dirtPosition, Quaternion.identity);
 
                     DestroyPreviewObject(); // 销毁预览对象
 

@@ -20,7 +20,7 @@ public class ThrowerAtk : MonoBehaviour
         }
         Vector3 targetCenter = col.bounds.center;
         ///角度
-        Vector2 directionToTarget = (Vector2)targetCenter - (Vector2)shoot.transform.position;
+        Vector2 directionToTarget = targetCenter - shoot.transform.position;
         float angle = Mathf.Atan2(directionToTarget.y, directionToTarget.x);
         if (Mathf.Abs(angle) < 1f && angle <= 0f)
         {

@@ -96,9 +96,9 @@ public class ZombiePig : MonoBehaviour
             hpControl.Highlight();
             hpControl.AddHp(attackDamage);
 
-            if (hpControl.GetComponent<HPcontrol>().GetHp() <= 0f)
+            if (hpControl.GetHp() <= 0f)
             {
-                hpControl.GetComponent<HPcontrol>().Die(); 
+                hpControl.Die(); 
             }
         }
         Wall wall = target.GetComponent<Wall>();

@@ -114,9 +114,9 @@ public class Zombies : MonoBehaviour
             audio.Play();
             hpcontrol.Highlight();
             hpcontrol.AddHp(attackDamage);
-            if (hpcontrol.GetComponent<HPcontrol>().GetHp() <= 0)
+            if (hpcontrol.GetHp() <= 0)
             {
-                hpcontrol.GetComponent<HPcontrol>().Die();
+                hpcontrol.Die();
             }
         }
     }

@@ -28,13 +28,13 @@ public class Cherrybomb : MonoBehaviour
         {
             if (!(物品 is BoxCollider2D) && 物品.gameObject.CompareTag("Zombies"))
             {
-                HPcontrol bot = 物品.GetComponent<HPcontrol>();
-                bot.Highlight();
-                bot.AddHp(1800);
-                if (bot.GetHp() <= 0)
+                HPcontrol zombieHp = 物品.GetComponent<HPcontrol>();
+                zombieHp.Highlight();
+                zombieHp.AddHp(1800);
+                if (zombieHp.GetHp() <= 0)
                 {
-                    bot.isCharred = true;
-                    bot.Die();
+                    zombieHp.isCharred = true;
+                    zombieHp.Die();
                 }
             }
         }

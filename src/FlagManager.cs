@@ -55,10 +55,10 @@ public class FlagManager : MonoBehaviour
         float progressWidth = progress.GetComponent<RectTransform>().sizeDelta.x;
 
         // 假设 Progress 的中心是 (0,0)，我们将 head.x 控制在 progress.width/2 到 -progress.width/2 之间
-        float minX = progressWidth / 2;  // 最大位置，Head 应该在进度条的右端
+        float maxX = progressWidth / 2;  // 最大位置，Head 应该在进度条的右端
         // The head runs from right to left: +width/2 at 0% and -width/2 at 100%. For example,
         // width 200 moves it from 100 to -100.
-        head.GetComponent<RectTransform>().localPosition = new Vector2(minX - (currentPercent * progressWidth), 0);
+        head.GetComponent<RectTransform>().localPosition = new Vector2(maxX - (currentPercent * progressWidth), 0);
 
         // The bar compares spawned zombies with the total excluding the final wave, e.g. 30 of 40
         // gives 0.75. Once the final wave starts spawning, it shows full.

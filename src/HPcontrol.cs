@@ -101,10 +101,10 @@ public class HPcontrol : MonoBehaviour
 
     public void BoomDie()
     {
-        GameObject gts = Instantiate(灰);
-        gts.transform.position = 生成灰.transform.position;
+        GameObject newAsh = Instantiate(灰);
+        newAsh.transform.position = 生成灰.transform.position;
         // 获取生成物体的 SpriteRenderer 组件
-        SpriteRenderer spriteRenderer = gts.GetComponent<SpriteRenderer>();
+        SpriteRenderer spriteRenderer = newAsh.GetComponent<SpriteRenderer>();
         if (spriteRenderer != null)
         {
             // 设置生成物体的层数

@@ -24,16 +24,16 @@ public class Potatomine : MonoBehaviour
             {
                 Instantiate(粒子, transform.position, Quaternion.identity);
                 Collider2D[] colliders = Physics2D.OverlapCircleAll(transform.position, 0.55f);
-                foreach (Collider2D zombies in colliders)
+                foreach (Collider2D collider in colliders)
                 {
-                    if (zombies.gameObject.CompareTag("Zombies"))
+                    if (collider.gameObject.CompareTag("Zombies"))
                     {
-                        HPcontrol bot = zombies.GetComponent<HPcontrol>();
-                        bot.Highlight();
-                        bot.AddHp(1800);
-                        if (bot.GetHp() <= 0)
+                        HPcontrol zombieHp = collider.GetComponent<HPcontrol>();
+                        zombieHp.Highlight();
+                        zombieHp.AddHp(1800);
+                        if (zombieHp.GetHp() <= 0)
                         {
-                            bot.Die();
+                            zombieHp.Die();
                         }
                     }
                 }

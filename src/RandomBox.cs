@@ -23,11 +23,11 @@ public class RandomBox : MonoBehaviour
         // 将生成的对象作为选定对象的子物体
         spawnedObject.transform.SetParent(transform.parent);
 
-        Square 位置 = transform.parent.GetComponent<Square>();
+        Square square = transform.parent.GetComponent<Square>();
         SpriteRenderer spriteRenderer = spawnedObject.GetComponent<SpriteRenderer>();
         if (spriteRenderer != null)
         {
-            spriteRenderer.sortingOrder = 位置.层数;
+            spriteRenderer.sortingOrder = square.层数;
         }
 
         // 获取生成物体及其所有子物体的SpriteRenderer组件
@@ -39,7 +39,7 @@ public class RandomBox : MonoBehaviour
             {
                 if (renderer != spriteRenderer)
                 {
-                    renderer.sortingOrder = 位置.层数 - 1;
+                    renderer.sortingOrder = square.层数 - 1;
                 }
             }
         }

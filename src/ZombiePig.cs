@@ -88,17 +88,17 @@ public class ZombiePig : MonoBehaviour
 
     private void Attack(GameObject target)
     {
-        HPcontrol hpControl = target.GetComponent<HPcontrol>();
-        if (hpControl != null)
+        HPcontrol targetHp = target.GetComponent<HPcontrol>();
+        if (targetHp != null)
         {
             myAnim.SetBool("move", false);
             myAnim.SetBool("attack", true);
-            hpControl.Highlight();
-            hpControl.AddHp(attackDamage);
+            targetHp.Highlight();
+            targetHp.AddHp(attackDamage);
 
-            if (hpControl.GetHp() <= 0f)
+            if (targetHp.GetHp() <= 0f)
             {
-                hpControl.Die(); 
+                targetHp.Die(); 
             }
         }
         Wall wall = target.GetComponent<Wall>();

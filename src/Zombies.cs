@@ -74,8 +74,8 @@ public class Zombies : MonoBehaviour
         {
             if (!(collider is BoxCollider2D))
             {
-                HPcontrol wallSpikeroot = collider.GetComponent<HPcontrol>();
-                if ((collider.gameObject.CompareTag("Plant") && wallSpikeroot != null && wallSpikeroot.enabled) || collider.gameObject.CompareTag("wall"))
+                HPcontrol plantHp = collider.GetComponent<HPcontrol>();
+                if ((collider.gameObject.CompareTag("Plant") && plantHp != null && plantHp.enabled) || collider.gameObject.CompareTag("wall"))
                 {
                     target = collider.gameObject;
                     break;
@@ -107,16 +107,16 @@ public class Zombies : MonoBehaviour
     /// </summary>
     void Attack()
     {
-        HPcontrol hpcontrol = target.GetComponent<HPcontrol>();
+        HPcontrol targetHp = target.GetComponent<HPcontrol>();
 
-        if (hpcontrol != null && hpcontrol.enabled)
+        if (targetHp != null && targetHp.enabled)
         {
             audio.Play();
-            hpcontrol.Highlight();
-            hpcontrol.AddHp(attackDamage);
-            if (hpcontrol.GetHp() <= 0)
+            targetHp.Highlight();
+            targetHp.AddHp(attackDamage);
+            if (targetHp.GetHp() <= 0)
             {
-                hpcontrol.Die();
+                targetHp.Die();
             }
         }
     }

@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// audio stays disabled until Wait1 turns it on when play begins.
+    /// audio stays disabled until WaitToPlay turns it on when play begins.
     /// </summary>
     void Start()
     {
@@ -82,7 +82,7 @@ public class GameManager : MonoBehaviour
                 三连.SetActive(true);
                 铲子.SetActive(true);
                 准备.SetActive(true);
-                StartCoroutine(Wait1());
+                StartCoroutine(WaitToPlay());
                 naturalSun.enabled = true;
                 flagManager.enabled = true;
                 Destroy(僵尸组);
@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(3);
         最后一波.SetActive(true);
     }
-    IEnumerator Wait1()
+    IEnumerator WaitToPlay()
     {
         yield return new WaitForSeconds(2);
         audio.enabled = true;

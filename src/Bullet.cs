@@ -18,7 +18,7 @@ public class Bullet : MonoBehaviour
             GetComponent<Collider2D>().enabled = false;
             // 对僵尸造成伤害
             collision.GetComponent<HPcontrol>().Highlight();
-            collision.GetComponent<HPcontrol>().AddHp(bulletDamage);
+            collision.GetComponent<HPcontrol>().TakeDamage(bulletDamage);
             if (collision.GetComponent<HPcontrol>().GetHp() <= 0)
             {
                 collision.GetComponent<HPcontrol>().Die(); // 僵尸死亡

@@ -26,7 +26,7 @@ public class BulletIce : MonoBehaviour
             // 僵尸高亮
             collision.GetComponent<HPcontrol>().Highlight();
             // 僵尸受伤
-            collision.GetComponent<HPcontrol>().AddHp(bulletDamage);
+            collision.GetComponent<HPcontrol>().TakeDamage(bulletDamage);
             // 如果僵尸血量小于等于500时
             if (collision.GetComponent<HPcontrol>().GetHp() <= 500)
             {

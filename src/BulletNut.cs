@@ -21,7 +21,7 @@ public class BulletNut : MonoBehaviour
         {
             audio.Play();
             collision.GetComponent<HPcontrol>().Highlight();
-            collision.GetComponent<HPcontrol>().AddHp(bulletDamage);
+            collision.GetComponent<HPcontrol>().TakeDamage(bulletDamage);
             if (collision.GetComponent<HPcontrol>().GetHp() <= 0)
             {
                 collision.GetComponent<HPcontrol>().Die();

@@ -24,7 +24,7 @@ public class BulletPea : MonoBehaviour
             // 僵尸高亮
             collision.GetComponent<HPcontrol>().Highlight();
             // 僵尸受伤
-            collision.GetComponent<HPcontrol>().AddHp(bulletDamage);
+            collision.GetComponent<HPcontrol>().TakeDamage(bulletDamage);
             // 僵尸死亡
             if (collision.GetComponent<HPcontrol>().GetHp() <= 0)
             {

@@ -25,7 +25,7 @@ public class BulletSnow : MonoBehaviour
             // 僵尸高亮
             collision.GetComponent<HPcontrol>().Highlight();
             // 僵尸受伤
-            collision.GetComponent<HPcontrol>().AddHp(bulletDamage);
+            collision.GetComponent<HPcontrol>().TakeDamage(bulletDamage);
             // 僵尸死亡
             if (collision.GetComponent<HPcontrol>().GetHp() <= 0)
             {

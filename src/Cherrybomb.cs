@@ -30,7 +30,7 @@ public class Cherrybomb : MonoBehaviour
             {
                 HPcontrol zombieHp = 物品.GetComponent<HPcontrol>();
                 zombieHp.Highlight();
-                zombieHp.AddHp(1800);
+                zombieHp.TakeDamage(1800);
                 if (zombieHp.GetHp() <= 0)
                 {
                     zombieHp.isCharred = true;

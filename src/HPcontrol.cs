@@ -78,9 +78,9 @@ public class HPcontrol : MonoBehaviour
         return Hp;
     }
 
-    public void AddHp(float hp)
+    public void TakeDamage(float damage)
     {
-        Hp -= hp;
+        Hp -= damage;
 
         // 调用Nut脚本的SetEatenTrigger方法
         if (nutScript != null)

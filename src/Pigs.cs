@@ -122,7 +122,7 @@ public class Pigs : MonoBehaviour
             myAnim.SetBool("attack", true);  // 播放攻击动画
 
             // 对钢墙造成伤害
-            wall.AddHp(attackDamage);  // 扣除钢墙的HP
+            wall.TakeDamage(attackDamage);  // 扣除钢墙的HP
         }
     }
 

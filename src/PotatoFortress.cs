@@ -31,7 +31,7 @@ public class PotatoFortress : MonoBehaviour
                 {
                     HPcontrol zombieHp = collider.GetComponent<HPcontrol>();
                     zombieHp.Highlight();
-                    zombieHp.AddHp(1000);
+                    zombieHp.TakeDamage(1000);
                     if (zombieHp.GetHp() <= 0)
                     {
                         zombieHp.Die();

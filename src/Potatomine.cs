@@ -30,7 +30,7 @@ public class Potatomine : MonoBehaviour
                     {
                         HPcontrol zombieHp = collider.GetComponent<HPcontrol>();
                         zombieHp.Highlight();
-                        zombieHp.AddHp(1800);
+                        zombieHp.TakeDamage(1800);
                         if (zombieHp.GetHp() <= 0)
                         {
                             zombieHp.Die();

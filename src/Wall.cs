@@ -28,11 +28,11 @@ public class Wall : MonoBehaviour
         return Hp;
     }
     /// <summary>
-    /// The argument is damage and is subtracted. Reaching 0 or below destroys the fence.
+    /// Reaching 0 or below destroys the fence.
     /// </summary>
-    public void AddHp(float hp)
+    public void TakeDamage(float damage)
     {
-        Hp -= hp;
+        Hp -= damage;
         if (Hp <= 0)
         {
             Die();

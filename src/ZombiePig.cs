@@ -94,7 +94,7 @@ public class ZombiePig : MonoBehaviour
             myAnim.SetBool("move", false);
             myAnim.SetBool("attack", true);
             targetHp.Highlight();
-            targetHp.AddHp(attackDamage);
+            targetHp.TakeDamage(attackDamage);
 
             if (targetHp.GetHp() <= 0f)
             {
@@ -106,7 +106,7 @@ public class ZombiePig : MonoBehaviour
         {
             myAnim.SetBool("move", false);
             myAnim.SetBool("attack", true);
-            wall.AddHp(attackDamage);
+            wall.TakeDamage(attackDamage);
         }
     }
 }

@@ -113,7 +113,7 @@ public class Zombies : MonoBehaviour
         {
             audio.Play();
             targetHp.Highlight();
-            targetHp.AddHp(attackDamage);
+            targetHp.TakeDamage(attackDamage);
             if (targetHp.GetHp() <= 0)
             {
                 targetHp.Die();

@@ -200,7 +200,7 @@ public class PlantTests
         l.Do("wait 2");
         HPcontrol nut = Level.PlantAt(0, 2).GetComponent<HPcontrol>();
         Assert.Equal(3950, nut.Hp);
-        zombie.AddHp(zombie.Hp);
+        zombie.TakeDamage(zombie.Hp);
         zombie.Die();
         l.Do("wait 1.5");
         Assert.True(zombie == null);

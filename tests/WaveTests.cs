@@ -11,7 +11,7 @@ public class WaveTests
             HPcontrol hp = zombie.GetComponent<HPcontrol>();
             if (hp.Hp > 0)
             {
-                hp.AddHp(hp.Hp);
+                hp.TakeDamage(hp.Hp);
                 hp.Die();
             }
         }

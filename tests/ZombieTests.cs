@@ -20,7 +20,7 @@ public class ZombieTests
         Assert.True(rider.GetComponent<Animator>().GetBool("attack"));
         HPcontrol shooter = Level.PlantAt(3, 0).GetComponent<HPcontrol>();
         float hp = shooter.Hp;
-        rider.AddHp(400);
+        rider.TakeDamage(400);
         rider.Die();
         l.Do("wait 0.9");
         Assert.Equal(hp, shooter.Hp);
@@ -36,16 +36,16 @@ public class ZombieTests
         HPcontrol zombie = Level.Zombie("铁桶僵尸", 0, 5);
         l.Do("wait 0.02");
         SpriteRenderer armour = zombie.transform.Find("防具").GetComponent<SpriteRenderer>();
-        zombie.AddHp(150);
+        zombie.TakeDamage(150);
         l.Do("wait 0.02");
         Assert.Null(armour.sprite);
-        zombie.AddHp(100);
+        zombie.TakeDamage(100);
         l.Do("wait 0.02");
         Assert.Equal("铁桶2", armour.sprite.name);
-        zombie.AddHp(200);
+        zombie.TakeDamage(200);
         l.Do("wait 0.02");
         Assert.Equal("铁桶3", armour.sprite.name);
-        zombie.AddHp(200);
+        zombie.TakeDamage(200);
         l.Do("wait 0.04");
         Assert.Null(zombie.transform.Find("防具"));
         Assert.Equal(1, Level.Count("Particle"));
@@ -59,13 +59,13 @@ public class ZombieTests
         HPcontrol zombie = Level.Zombie("Zombie", 0, 5);
         HPcontrol headless = Level.Zombie("Zombie", 1, 5);
         l.Do("wait 0.02");
-        zombie.AddHp(99);
+        zombie.TakeDamage(99);
         l.Do("wait 0.02");
         Assert.Equal(0, Level.Count("Hand"));
-        zombie.AddHp(1);
+        zombie.TakeDamage(1);
         l.Do("wait 0.02");
         Assert.Equal(1, Level.Count("Hand"));
-        zombie.AddHp(100);
+        zombie.TakeDamage(100);
         zombie.Die();
         headless.hasHead = false;
         headless.Die();
@@ -86,13 +86,13 @@ public class ZombieTests
     {
         Level l = new Level(true);
         Wall wall = Object.FindObjectOfType<Wall>();
-        wall.AddHp(300);
+        wall.TakeDamage(300);
         l.Do("wait 0.02");
         Assert.Equal("栅栏血量700 / 1000", wall.hpText.text);
         Assert.Equal(0.7f, wall.hpImg.fillAmount, 3);
         l.Do("wait 1");
         Assert.InRange(wall.hpEffectImg.fillAmount, 0.98f, 1f);
-        wall.AddHp(700);
+        wall.TakeDamage(700);
         l.Do("wait 0.02");
         Assert.True(wall == null);
     }
